@@ -10,7 +10,7 @@ using Xunit;
 namespace ThirdTrial.Tests
 {
 	/// <summary>
-	/// Lays out a fresh working folder (no data files), makes it the current folder and
+	/// Lays out a fresh working folder (the pages, no data files), makes it the current folder and
 	/// puts the process-wide state back to what a new process has.
 	/// </summary>
 	public static class WorkingFolder
@@ -18,7 +18,7 @@ namespace ThirdTrial.Tests
 		public static string Create()
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "thirdtrial-tests", Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
+			CopyPages(AppDomain.CurrentDomain.BaseDirectory, dir);
 			Environment.CurrentDirectory = dir;
 
 			ConfigData.TheInstance = (ConfigData)Activator.CreateInstance(typeof(ConfigData), true);
@@ -28,6 +28,20 @@ namespace ThirdTrial.Tests
 			// Without a text box every log line would open a modal MessageBox.
 			MsgLog.SetTextBox(new RichTextBox());
 			return dir;
+		}
+
+		private static void CopyPages(string from, string to)
+		{
+			Directory.CreateDirectory(to);
+			foreach (string file in Directory.GetFiles(from, "*.htm"))
+				File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+			File.Copy(Path.Combine(from, "logo.png"), Path.Combine(to, "logo.png"));
+			foreach (string file in Directory.GetFiles(Path.Combine(from, "www"), "*", SearchOption.AllDirectories))
+			{
+				string target = Path.Combine(to, file.Substring(from.Length).TrimStart('/'));
+				Directory.CreateDirectory(Path.GetDirectoryName(target));
+				File.Copy(file, target);
+			}
 		}
 	}
 }
