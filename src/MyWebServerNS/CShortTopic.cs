@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 namespace MyWebServerNS {
 	/// <summary>
 	/// Index entry for one topic: title, counters and the author's log are serialized, while the
-	/// full topic body lives in its own file under data\ and is loaded only on demand.
+	/// full topic body lives in its own file under data/ and is loaded only on demand.
 	/// </summary>
 	public class CShortTopic
 	{
@@ -35,7 +35,7 @@ namespace MyWebServerNS {
 			public string sTopic;
 
 		/// <summary>
-		/// Lazy access: the first read loads data\&lt;sTopicID&gt;.xml, or creates and saves an
+		/// Lazy access: the first read loads data/&lt;sTopicID&gt;.xml, or creates and saves an
 		/// empty topic if that file is missing.
 		/// </summary>
 		public CTopic Topic {
@@ -73,10 +73,10 @@ namespace MyWebServerNS {
 		/// </summary>
 		public void LoadTopic() {
 			try {
-				if(!Directory.Exists(@"data\")) {
-					Directory.CreateDirectory(@"data\");
+				if(!Directory.Exists(@"data/")) {
+					Directory.CreateDirectory(@"data/");
 				}
-				string filename = @"data\<id>.xml";
+				string filename = @"data/<id>.xml";
 					filename = filename.Replace("<id>",sTopicID);
 
 				
@@ -117,10 +117,10 @@ namespace MyWebServerNS {
 			// Monitor locks are re-entrant, so this does not deadlock.
 			lock(this.Topic) {
 				try {
-					if(!Directory.Exists(@"data\")) {
-						Directory.CreateDirectory(@"data\");
+					if(!Directory.Exists(@"data/")) {
+						Directory.CreateDirectory(@"data/");
 					}
-					string filename = @"data\<id>.xml";
+					string filename = @"data/<id>.xml";
 					string actual_filename = filename.Replace("<id>",sTopicID);
 
 					XmlSerializer mySerializer = new XmlSerializer(typeof(CTopic));

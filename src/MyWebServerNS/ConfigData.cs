@@ -151,9 +151,9 @@ namespace MyWebServerNS
         /// </summary>
         [XmlIgnore]
 		public static string ForumUploadFolder {
-            // Derived, not stored. For example, "upload" gives "upload\forum\" with a trailing
+            // Derived, not stored. For example, "upload" gives "upload/forum/" with a trailing
             // separator, so callers append file names directly.
-            get { return TheInstance.sUploadFolder + "\\forum\\"; }
+            get { return TheInstance.sUploadFolder + "/forum/"; }
 		}
 
 		public static string ForumMainPage_File {

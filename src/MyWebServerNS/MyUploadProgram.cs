@@ -53,7 +53,7 @@ namespace MyWebServerNS
 			if (ParaTable.ContainsKey("subdir") &&
 				((string)ParaTable["subdir"]).CompareTo("") != 0)
 			{
-				upload_folder = ConfigData.UploadFolder + "\\" + ParaTable["subdir"] + "\\";
+				upload_folder = ConfigData.UploadFolder + "/" + ParaTable["subdir"] + "/";
 				// Any "..", even inside a name like "a..b", rejects the request before the
 				// folder's existence is checked.
 				if (((string)ParaTable["subdir"]).IndexOf("..") >= 0)
@@ -71,7 +71,7 @@ namespace MyWebServerNS
 			}
 			else
 			{
-				upload_folder = ConfigData.UploadFolder + "\\";
+				upload_folder = ConfigData.UploadFolder + "/";
 			}
 			if (ParaTable.ContainsKey("command") &&
 				((string)ParaTable["command"]).CompareTo("makefolder") == 0 &&

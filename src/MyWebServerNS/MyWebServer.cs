@@ -41,7 +41,7 @@ namespace MyWebServerNS
 			{
 				// The trailing separator stops a sibling such as "upload2" from matching base
 				// "upload".
-				string fullBase = Path.GetFullPath(baseDir + "\\");
+				string fullBase = Path.GetFullPath(Path.Combine(baseDir, "./"));
 				string fullPath = Path.GetFullPath(path);
 				return fullPath.StartsWith(fullBase, StringComparison.OrdinalIgnoreCase);
 			}
@@ -312,21 +312,21 @@ namespace MyWebServerNS
 											// Subdir comes from an earlier form field, so it only
 											// applies when that field precedes the file part in
 											// the body.
-											if(!IsUnderFolder(ConfigData.HomeDir+"\\"+sTempFileDir,
-												ConfigData.HomeDir+"\\"+sTempFileDir+"\\"+m_htPara["subdir"]))
+											if(!IsUnderFolder(Path.Combine(ConfigData.HomeDir, sTempFileDir),
+												Path.Combine(ConfigData.HomeDir, sTempFileDir)+"/"+m_htPara["subdir"]))
 											{
 												writeErrLog("Error at uploading file on the webserver: the sub directory name is incorrect.\n");
 												sOutput += "The sub directory name is incorrect.\n";
 												return sOutput;
 											}
-											if(!Directory.Exists(ConfigData.HomeDir+"\\"+sTempFileDir+"\\"+
+											if(!Directory.Exists(Path.Combine(ConfigData.HomeDir, sTempFileDir)+"/"+
 												m_htPara["subdir"]))
 											{
 												Directory.CreateDirectory(
-													ConfigData.HomeDir+"\\"+sTempFileDir+"\\"+
+													Path.Combine(ConfigData.HomeDir, sTempFileDir)+"/"+
 													m_htPara["subdir"]);
 											}
-											filename = (string)m_htPara["subdir"]+"\\"+filename;
+											filename = (string)m_htPara["subdir"]+"/"+filename;
 										}
 
 										string tmp_file_name="";
@@ -350,7 +350,7 @@ namespace MyWebServerNS
 												tmp_file_name += ii.ToString();
 											}
 											
-											l1 = File.Exists(ConfigData.HomeDir+"\\"+sTempFileDir+"\\"+tmp_file_name);
+											l1 = File.Exists(Path.Combine(ConfigData.HomeDir, sTempFileDir)+"/"+tmp_file_name);
 											ii++;
 										}
 										
@@ -371,8 +371,8 @@ namespace MyWebServerNS
 										
 										// CreateNew fails instead of overwriting if the name was
 										// taken after the probe loop checked it.
-										FileStream fs = new FileStream(ConfigData.HomeDir+"\\"+sTempFileDir+
-											"\\"+tmp_file_name, FileMode.CreateNew);
+										FileStream fs = new FileStream(Path.Combine(ConfigData.HomeDir, sTempFileDir)+
+											"/"+tmp_file_name, FileMode.CreateNew);
 										BinaryWriter bw = new BinaryWriter(fs);
 										
 										byte[] outbinary = new byte[bin_data.Length];
@@ -536,7 +536,7 @@ namespace MyWebServerNS
 					writeLog("Request for a file; IP: "+
 						RemoteAddress+" , Type: "+sType+" , File: \""+command+"\"\n", true, true, false);
 						
-					command = sTempFileDir + "\\"+command;
+					command = sTempFileDir + "/"+command;
 					if(!IsUnderFolder(sTempFileDir, command) || !File.Exists(command))
 					{
 						sOutput += "Incorret file name.";
@@ -563,12 +563,11 @@ namespace MyWebServerNS
 				// Php function call back.
 				Process p = new Process();
 				
-				command = command.Replace("/", "\\");
 				if(command.IndexOf("?")>0)
 				{
 					string[] file_cmd = command.Split('?');
 					string cmd = file_cmd[1];
-					string file = ConfigData.HomeDir+file_cmd[0];
+					string file = Path.Combine(ConfigData.HomeDir, "."+file_cmd[0]);
 					// The script path must stay under HomeDir after "..", so query text cannot
 					// point PHP at another file.
 					if(!IsUnderFolder(ConfigData.HomeDir, file))
@@ -582,7 +581,7 @@ namespace MyWebServerNS
 				}
 				else
 				{
-					string file = ConfigData.HomeDir+command;
+					string file = Path.Combine(ConfigData.HomeDir, "."+command);
 					if(!IsUnderFolder(ConfigData.HomeDir, file))
 						return "Incorret file name.";
 					p.StartInfo.Arguments = QuoteArgument(file);
@@ -649,7 +648,7 @@ namespace MyWebServerNS
 				writeLog("Request for a file; IP: "+
 					RemoteAddress+" , Type: "+sType+" , File: \""+command+"\"\n", true, true, false);
 
-				command = ConfigData.WwwFolder + "\\" + command;
+				command = ConfigData.WwwFolder + "/" + command;
 				
 				if(!IsUnderFolder(ConfigData.WwwFolder, command) || !File.Exists(command))
 				{

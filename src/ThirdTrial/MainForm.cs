@@ -197,8 +197,8 @@ namespace ThirdTrial
 				ConfigData.HomeDir		      = dirInfo.FullName;
 				if (ConfigData.WwwFolder.CompareTo("www") == 0)
 				{
-					ServerWwwPathTextBox.Text = dirInfo.FullName + "\\www";
-					ConfigData.WwwFolder = dirInfo.FullName + "\\www";
+					ServerWwwPathTextBox.Text = dirInfo.FullName + "/www";
+					ConfigData.WwwFolder = dirInfo.FullName + "/www";
 				}
 				else
 				{
