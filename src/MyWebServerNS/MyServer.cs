@@ -228,7 +228,8 @@ namespace MyWebServerNS
 				// EndReceive returns 0 when the peer closed the connection, so input becomes ""
 				// and the blank-data branch below handles it.
 				iRead = handler.EndReceive( ar );
-				string input = System.Text.Encoding.ASCII.GetString(state.buffer, 0, iRead);
+				// Latin-1 keeps one char per byte, so binary bodies survive until the upload writer.
+				string input = System.Text.Encoding.GetEncoding(28591).GetString(state.buffer, 0, iRead);
 				
 				// check a value and close if possible.
 				
@@ -402,7 +403,7 @@ namespace MyWebServerNS
 		
 
 		/// <summary>
-		/// Replies are sent as UTF-8, while requests are decoded as ASCII in ReceiveCallback.
+		/// Replies are sent as UTF-8, while requests are decoded one char per byte in ReceiveCallback.
 		/// </summary>
 		public virtual byte[] PostProcess(Socket socket, string output,StatusData status) {
 			return Encoding.UTF8.GetBytes(output);

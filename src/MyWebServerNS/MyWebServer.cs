@@ -355,9 +355,8 @@ namespace MyWebServerNS
 										}
 										
 										
-										// Each char is narrowed to one byte, which keeps the file
-										// bytes only if the request text was built one char per
-										// received byte.
+										// Each char is narrowed back to the one byte it was
+										// received as.
 										char[] bin_data = tmpUnit.Substring(tmpUnit.IndexOf("\r\n\r\n")+4).ToCharArray();
 										
 										// The limit counts chars of the part body, so 4 MB is
@@ -661,10 +660,9 @@ namespace MyWebServerNS
 				}
 			}
 
-			// Content-Length counts chars, so it matches the UTF-8 byte count only for ASCII
-			// output.
+			// Content-Length is the byte count of the UTF-8 body that PostProcess sends.
 			string returnstr = HeaderWoClose+
-				"Content-Length: "+sOutput.Length+"\r\n\r\n"+
+				"Content-Length: "+Encoding.UTF8.GetByteCount(sOutput)+"\r\n\r\n"+
 				sOutput;
 
 			writeLog("------ start of output --------\n", false, true, false);
@@ -711,8 +709,6 @@ namespace MyWebServerNS
 					}
 				}
 
-				if(input.IndexOf("\0")>=0)
-					input = input.Substring(0, input.IndexOf("\0"));
 				// Sleep only when the header end has not yet arrived or no more bytes are waiting,
 				// giving the client time to send.
 				if(!((input.IndexOf("\n\n")>=0 || input.IndexOf("\r\n\r\n")>=0) && sHandler.Available>0))
