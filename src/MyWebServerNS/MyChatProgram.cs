@@ -114,7 +114,7 @@ namespace MyWebServerNS
 
 				writeLog("Request Chat Program: IP=" + RemoteIP + ", Command: SET NEW MSG\n",true,false,true);
 				writeLog("-- Name:" + sName + ", Message:" + sMessage + "\n",false,false,true);
-				CChatMsg msg = new CChatMsg(sName, sMessage, iLastEvent);
+				CChatMsg msg = new CChatMsg(sName, sMessage, iLastEvent + 1);
 				DStorage.DChat.Add(msg);
 			}
 

@@ -106,7 +106,7 @@ namespace MyWebServerNS
 						{
 							tmp_file_name	= tmp_file_name.Substring( tmp_file_name.LastIndexOf('.') );
 							if(tmp_file_name.CompareTo(".bmp") == 0 || tmp_file_name.CompareTo(".gif") == 0 || 
-								tmp_file_name.CompareTo(".jpb") == 0 || tmp_file_name.CompareTo(".jpeg") == 0 ||
+								tmp_file_name.CompareTo(".jpg") == 0 || tmp_file_name.CompareTo(".jpeg") == 0 ||
 								tmp_file_name.CompareTo(".png") == 0)
 							{
 								if(sTmplUploadMsgHtml.IndexOf("<upload_msg>") > 0)
