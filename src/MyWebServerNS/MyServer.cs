@@ -67,13 +67,13 @@ namespace MyWebServerNS
 
 			writeLog("Close function is called.\n",false,false,true);
 			try {
+				bListening = false;
 				if(sListenSocket != null) {
 					if(sListenSocket.Connected)
 						sListenSocket.Shutdown(SocketShutdown.Both);
 					sListenSocket.Close();
 				} 
 				bConnected = false;
-				bListening = false;
 				writeLog("- Close connections ..... Successfull\n",false,false,true);
 			} catch(Exception e) {
 				writeErrLog("Error at Close function: "+e.ToString()+"\n");
