@@ -69,5 +69,138 @@ namespace ThirdTrial.Tests
 			Assert.Same(loaded.Category(1), loaded.Category(1).Session(0).Category);
 			Assert.Equal("First post", loaded.Category(1).Session(0).STopic(0).Topic.sDetail);
 		}
+
+		private void Click(string button)
+		{
+			Find<Button>(button).PerformClick();
+			Application.DoEvents();
+		}
+
+		[Fact]
+		public void EachMenuButtonShowsItsOwnPanelOnly()
+		{
+			Open();
+			string[] panels = { "MainPanel", "StatusPanel", "LogPanel", "ServerPanel", "ChatPanel", "UploadPanel", "ForumPanel" };
+			string[] buttons = { "MainButton", "StatusButton", "LogButton", "ServerButton", "ChatButton", "UploadButton", "ForumButton" };
+			for (int b = 0; b < buttons.Length; b++)
+			{
+				Click(buttons[b]);
+				for (int p = 0; p < panels.Length; p++)
+					Assert.True(Find<Panel>(panels[p]).Visible == (p == b), buttons[b] + " / " + panels[p]);
+			}
+		}
+
+		/// <summary>
+		/// Shows a panel, edits its boxes and accepts; then edits again and resets to the file.
+		/// </summary>
+		private void AcceptKeepsAndResetReloads(string menu, string accept, string reset, string[] boxes, Func<string>[] settings)
+		{
+			Open();
+			Click(menu);
+			string[] saved = new string[boxes.Length];
+			for (int i = 0; i < boxes.Length; i++)
+			{
+				saved[i] = settings[i]();
+				Assert.Equal(saved[i], Find<TextBox>(boxes[i]).Text);
+				Find<TextBox>(boxes[i]).Text = "7" + i;
+			}
+			Click(accept);
+			for (int i = 0; i < boxes.Length; i++)
+			{
+				Assert.Equal("7" + i, settings[i]());
+				Find<TextBox>(boxes[i]).Text = "9" + i;
+			}
+			Click(reset);
+			for (int i = 0; i < boxes.Length; i++)
+			{
+				Assert.Equal(saved[i], settings[i]());
+				Assert.Equal(saved[i], Find<TextBox>(boxes[i]).Text);
+			}
+		}
+
+		[Fact]
+		public void ServerPanelShowsTheFoldersAppliesAndResets()
+		{
+			AcceptKeepsAndResetReloads("ServerButton", "ServerApplyButton", "ServerResetButton",
+				new[] { "ServerHostTextBox", "ServerPortTextBox" },
+				new Func<string>[] { () => ConfigData.HostName, () => ConfigData.Post });
+			string folder = Environment.CurrentDirectory;
+			Assert.Equal(folder, Find<TextBox>("ServerPathTextBox").Text);
+			Assert.Equal(folder + "/www", Find<TextBox>("ServerWwwPathTextBox").Text);
+			Assert.Equal(folder, ConfigData.HomeDir);
+		}
+
+		[Fact]
+		public void ChatPanelAcceptsAndResets()
+		{
+			AcceptKeepsAndResetReloads("ChatButton", "ChatAcceptButton", "ChatResetButton",
+				new[] { "ChatFileTextBox", "ChatXmlFileTextBox", "ChatMsgTextBox" },
+				new Func<string>[] { () => ConfigData.ChatTemplateFile, () => ConfigData.ChatXmlFile, () => ConfigData.ChatMaxLine.ToString() });
+		}
+
+		[Fact]
+		public void UploadPanelAcceptsAndResets()
+		{
+			AcceptKeepsAndResetReloads("UploadButton", "UploadAcceptButton", "UploadResetButton",
+				new[] { "UploadFileTextBox", "UploadFolderTextBox" },
+				new Func<string>[] { () => ConfigData.UploadPage_File, () => ConfigData.UploadFolder });
+		}
+
+		[Fact]
+		public void ForumPanelAcceptsAndResets()
+		{
+			AcceptKeepsAndResetReloads("ForumButton", "ForumAcceptButton", "ForumResetButton",
+				new[] { "ForumMainTextBox", "ForumSessionTextBox", "ForumNTopicTextBox", "ForumVTopicTextBox",
+					"ForumUploadTextBox", "ForumNumTopicTextBox", "ForumNumReplyTextBox" },
+				new Func<string>[] { () => ConfigData.ForumMainPage_File, () => ConfigData.ForumSessionPage_File,
+					() => ConfigData.ForumNewTopicPage_File, () => ConfigData.ForumViewTopicPage_File,
+					() => ConfigData.ForumUploadPage_File, () => ConfigData.ForumNumTopic.ToString(),
+					() => ConfigData.ForumNumReply.ToString() });
+		}
+
+		[Fact]
+		public void StartListensStopClosesAndSavesChatAndForum()
+		{
+			Open();
+			Click("StopButton");
+			Assert.Contains("The server didn't start yet. It cannot be stoped.", form.LogTextBox.Text);
+
+			System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			ConfigData.Post = ((IPEndPoint)probe.LocalEndpoint).Port.ToString();
+			probe.Stop();
+			for (int round = 0; round < 5; round++)
+			{
+				Click("StartButton");
+				Assert.True(form.Server.bListening);
+				Assert.Contains(" - Server Listening at " + Dns.GetHostEntry(Dns.GetHostName()).AddressList[0] + ":" + ConfigData.Post,
+					form.LogTextBox.Text);
+				Click("StartButton");
+				Assert.Contains("The server already started. It cannot be started again.", form.LogTextBox.Text);
+
+				form.DStorage.DChat.Add(new CChatMsg("ann", "said " + round, round + 1));
+				form.DStorage.DForum.Category(0).Session(0).NewTopic("Topic " + round, "d", CLogKeeper.TheInstance.NewLog("bob", "ip", "t"));
+				Click("StopButton");
+				Assert.False(form.Server.bListening);
+				// The pending accept ends on a pool thread, and must end there without an error.
+				System.Threading.Thread.Sleep(300);
+				Assert.DoesNotContain("Error at", form.LogTextBox.Text);
+				Assert.Contains("said " + round, File.ReadAllText("ChatData.xml"));
+				Assert.Contains("Topic " + round, File.ReadAllText("ForumData.xml"));
+			}
+		}
+
+		[Fact]
+		public void ClosingTheWindowSavesChatForumAndSettings()
+		{
+			Open();
+			form.DStorage.DChat.Add(new CChatMsg("ann", "before closing", 1));
+			form.DStorage.DForum.Category(0).Session(0).NewTopic("Closing topic", "d", CLogKeeper.TheInstance.NewLog("bob", "ip", "t"));
+			ConfigData.Title = "Closed title";
+			form.Close();
+			Assert.Contains("before closing", File.ReadAllText("ChatData.xml"));
+			Assert.Contains("Closing topic", File.ReadAllText("ForumData.xml"));
+			Assert.Contains("<Title>Closed title</Title>", File.ReadAllText("ConfigData.xml"));
+		}
 	}
 }

@@ -15,9 +15,14 @@ namespace ThirdTrial.Tests
 	/// </summary>
 	public static class WorkingFolder
 	{
+		private static string last;
+
 		public static string Create()
 		{
+			if (last != null && Directory.Exists(last))
+				Directory.Delete(last, true);
 			string dir = Path.Combine(Path.GetTempPath(), "thirdtrial-tests", Guid.NewGuid().ToString("N"));
+			last = dir;
 			CopyPages(AppDomain.CurrentDomain.BaseDirectory, dir);
 			Environment.CurrentDirectory = dir;
 
