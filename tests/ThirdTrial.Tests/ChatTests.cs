@@ -16,8 +16,8 @@ namespace ThirdTrial.Tests
 		public void APostedMessageIsShownWithEmoticonsLinksAndTheNextId()
 		{
 			Insert("ann", "hi");
-			string form = "command=insert&name=Jos%C3%A9&message=%E0%B8%AA%E0%B8%A7+:)+see+http://example.com/x";
-			byte[] reply = Send(Encoding.ASCII.GetBytes("POST /chat/ HTTP/1.1\r\nContent-Length: " + form.Length + "\r\n\r\n" + form));
+			byte[] reply = Send(PostRequest("/chat/",
+				"command=insert&name=Jos%C3%A9&message=%E0%B8%AA%E0%B8%A7+:)+see+http://example.com/x"));
 			string page = Encoding.UTF8.GetString(WebServerRun.Body(reply));
 
 			Assert.Contains("<td>0</td>", page);

@@ -12,8 +12,7 @@ namespace ThirdTrial.Tests
 		[Fact]
 		public void StaticFilesComeFromWwwAndNothingOutsideIt()
 		{
-			byte[] reply = Send(Encoding.ASCII.GetBytes("GET / HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n"));
-			Assert.Equal(File.ReadAllBytes("www/index.html"), Body(reply));
+			Assert.Equal(File.ReadAllBytes("www/index.html"), GetBytes("/"));
 
 			Assert.Equal("Incorret file name.", Get("/missing.html"));
 			File.WriteAllText("secret.html", "secret");

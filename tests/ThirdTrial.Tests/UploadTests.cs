@@ -61,11 +61,11 @@ namespace ThirdTrial.Tests
 			byte[] data = Binary(3000);
 			Assert.Contains("<a href=\"/upload/data0.bin\">data0.bin</a>", Upload("", "data.bin", data));
 			Assert.Contains("<a href=\"/upload/data1.bin\">data1.bin</a>", Upload("", "data.bin", data));
-			Assert.Equal(data, Body(Send(Encoding.ASCII.GetBytes("GET /upload/data1.bin HTTP/1.1\r\n\r\n"))));
+			Assert.Equal(data, GetBytes("/upload/data1.bin"));
 
 			Directory.CreateDirectory("upload/sub");
 			Assert.Contains("<a href=\"/upload/sub/note0.txt\">note0.txt</a>", Upload("sub", "note.txt", new byte[] { 65 }));
-			Assert.Equal(new byte[] { 65 }, Body(Send(Encoding.ASCII.GetBytes("GET /upload/sub/note0.txt HTTP/1.1\r\n\r\n"))));
+			Assert.Equal(new byte[] { 65 }, GetBytes("/upload/sub/note0.txt"));
 
 			Assert.Equal("Incorret file name.", Get("/upload/missing.bin"));
 			File.WriteAllText("secret.txt", "secret");

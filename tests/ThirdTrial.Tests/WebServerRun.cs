@@ -41,11 +41,17 @@ namespace ThirdTrial.Tests
 			Server.Init();
 			Server.DStorage = DStorage;
 
+			Port = FreePort();
+			Assert.True(Server.Listen("localhost", Port.ToString()));
+		}
+
+		public static int FreePort()
+		{
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
-			Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
-			Assert.True(Server.Listen("localhost", Port.ToString()));
+			return port;
 		}
 
 		/// <summary>Stops as the Stop button does, then starts again as a new process would.</summary>
@@ -95,19 +101,34 @@ namespace ThirdTrial.Tests
 			return body;
 		}
 
+		/// <summary>The body of the reply to a GET of the path.</summary>
+		public byte[] GetBytes(string path)
+		{
+			return Body(Send(Encoding.ASCII.GetBytes("GET " + path + " HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n")));
+		}
+
 		public string Get(string path)
 		{
-			return Encoding.UTF8.GetString(Body(Send(Encoding.ASCII.GetBytes(
-				"GET " + path + " HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n"))));
+			return Encoding.UTF8.GetString(GetBytes(path));
+		}
+
+		/// <summary>A POST of the body with its type and length, as one request.</summary>
+		public static byte[] PostRequest(string path, string contentType, byte[] body)
+		{
+			return Combine(Encoding.ASCII.GetBytes(
+				"POST " + path + " HTTP/1.1\r\nHost: 127.0.0.1\r\n" +
+				"Content-Type: " + contentType + "\r\n" +
+				"Content-Length: " + body.Length + "\r\n\r\n"), body);
+		}
+
+		public static byte[] PostRequest(string path, string form)
+		{
+			return PostRequest(path, "application/x-www-form-urlencoded", Encoding.ASCII.GetBytes(form));
 		}
 
 		public string Post(string path, string form)
 		{
-			byte[] body = Encoding.ASCII.GetBytes(form);
-			return Encoding.UTF8.GetString(Body(Send(Combine(Encoding.ASCII.GetBytes(
-				"POST " + path + " HTTP/1.1\r\nHost: 127.0.0.1\r\n" +
-				"Content-Type: application/x-www-form-urlencoded\r\n" +
-				"Content-Length: " + body.Length + "\r\n\r\n"), body))));
+			return Encoding.UTF8.GetString(Body(Send(PostRequest(path, form))));
 		}
 
 		/// <summary>
@@ -135,10 +156,7 @@ namespace ThirdTrial.Tests
 				Write(body, Encoding.ASCII.GetBytes("\r\n"));
 			}
 			Write(body, Encoding.ASCII.GetBytes("--" + boundary + "--\r\n"));
-			return Combine(Encoding.ASCII.GetBytes(
-				"POST " + path + " HTTP/1.1\r\nHost: 127.0.0.1\r\n" +
-				"Content-Type: multipart/form-data; boundary=" + boundary + "\r\n" +
-				"Content-Length: " + body.Length + "\r\n\r\n"), body.ToArray());
+			return PostRequest(path, "multipart/form-data; boundary=" + boundary, body.ToArray());
 		}
 
 		public static byte[] Combine(byte[] a, byte[] b)

@@ -165,10 +165,7 @@ namespace ThirdTrial.Tests
 			Click("StopButton");
 			Assert.Contains("The server didn't start yet. It cannot be stoped.", form.LogTextBox.Text);
 
-			System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			ConfigData.Post = ((IPEndPoint)probe.LocalEndpoint).Port.ToString();
-			probe.Stop();
+			ConfigData.Post = WebServerRun.FreePort().ToString();
 			for (int round = 0; round < 5; round++)
 			{
 				Click("StartButton");
