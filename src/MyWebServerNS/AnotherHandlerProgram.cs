@@ -38,7 +38,7 @@ namespace MyWebServerNS
 						|| (pro == true && TheInstance.bProcessDB == true)
 					)
 					{
-						TheInstance.mTextBox.AppendText(msg);
+						TheInstance.Append(msg);
 					}
 				}
 				catch
@@ -56,12 +56,24 @@ namespace MyWebServerNS
 			try 
 			{
 				DateTime dt = System.DateTime.Now;
-				TheInstance.mTextBox.AppendText(dt.ToString()+": "+msg);
+				TheInstance.Append(dt.ToString()+": "+msg);
 			}
 			catch
 			{
 				System.Windows.Forms.MessageBox.Show(msg);
 			}
+		}
+
+		/// <summary>
+		/// The text box belongs to the window's thread; other threads hand the text over to it
+		/// without waiting, so no thread waits on the window while it holds the lock.
+		/// </summary>
+		private void Append(string text)
+		{
+			if (mTextBox.InvokeRequired)
+				mTextBox.BeginInvoke(new Action<string>(mTextBox.AppendText), text);
+			else
+				mTextBox.AppendText(text);
 		}
 
 		private MsgLog() { }		

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using MyWebServerNS;
 using Xunit;
@@ -181,10 +184,58 @@ namespace ThirdTrial.Tests
 				Assert.False(form.Server.bListening);
 				// The pending accept ends on a pool thread, and must end there without an error.
 				System.Threading.Thread.Sleep(300);
+				Application.DoEvents();
 				Assert.DoesNotContain("Error at", form.LogTextBox.Text);
 				Assert.Contains("said " + round, File.ReadAllText("ChatData.xml"));
 				Assert.Contains("Topic " + round, File.ReadAllText("ForumData.xml"));
 			}
+		}
+
+		[Fact]
+		public void WithTheLogsPanelShownEveryRequestIsAnsweredAndLogged()
+		{
+			Open();
+			Click("LogButton");
+			int port = WebServerRun.FreePort();
+			Assert.True(form.Server.Listen("localhost", port.ToString()));
+			int[] clientPorts = new int[100];
+			int answered = 0;
+			Thread requests = new Thread(() =>
+			{
+				for (int i = 0; i < clientPorts.Length; i++)
+					using (TcpClient client = new TcpClient("127.0.0.1", port))
+					{
+						client.ReceiveTimeout = 5000;
+						clientPorts[i] = ((IPEndPoint)client.Client.LocalEndPoint).Port;
+						byte[] request = Encoding.ASCII.GetBytes("GET /chat/ HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n");
+						client.GetStream().Write(request, 0, request.Length);
+						MemoryStream reply = new MemoryStream();
+						try { client.GetStream().CopyTo(reply); }
+						catch (IOException) { return; }
+						if (Encoding.UTF8.GetString(reply.ToArray()).StartsWith("HTTP/1.0 200 Ok"))
+							answered++;
+					}
+			});
+			requests.IsBackground = true;
+			requests.Start();
+			// A window thread stuck in X cannot be unwound, so a hang ends the test process instead.
+			using (new System.Threading.Timer(_ => Environment.FailFast("The window's thread hung while the server logged."),
+				null, 90000, Timeout.Infinite))
+			{
+				// The test's thread pumps the window, as Application.Run does, until every request's
+				// closing line is in the log.
+				DateTime limit = DateTime.Now.AddSeconds(60);
+				while ((requests.IsAlive || form.LogTextBox.Text.Split(new[] { "Disconnect connection: " }, StringSplitOptions.None).Length <= clientPorts.Length)
+					&& DateTime.Now < limit)
+				{
+					Application.DoEvents();
+					Thread.Sleep(5);
+				}
+			}
+			Assert.Equal(clientPorts.Length, answered);
+			foreach (int clientPort in clientPorts)
+				Assert.Contains("Remote: 127.0.0.1:" + clientPort + "\n", form.LogTextBox.Text);
+			form.Server.Close();
 		}
 
 		[Fact]
