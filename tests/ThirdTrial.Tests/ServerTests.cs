@@ -29,7 +29,7 @@ namespace ThirdTrial.Tests
 				Assert.Equal("127.0.0.1", status.IP);
 				Assert.Equal("Waiting for receiving data.", status.Status);
 
-				byte[] request = Encoding.ASCII.GetBytes("GET /chat/ HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n");
+				byte[] request = GetRequest("/chat/");
 				NetworkStream stream = client.GetStream();
 				stream.Write(request, 0, request.Length);
 				stream.CopyTo(new MemoryStream());

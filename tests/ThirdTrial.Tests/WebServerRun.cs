@@ -101,10 +101,15 @@ namespace ThirdTrial.Tests
 			return body;
 		}
 
+		public static byte[] GetRequest(string path)
+		{
+			return Encoding.ASCII.GetBytes("GET " + path + " HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n");
+		}
+
 		/// <summary>The body of the reply to a GET of the path.</summary>
 		public byte[] GetBytes(string path)
 		{
-			return Body(Send(Encoding.ASCII.GetBytes("GET " + path + " HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n")));
+			return Body(Send(GetRequest(path)));
 		}
 
 		public string Get(string path)

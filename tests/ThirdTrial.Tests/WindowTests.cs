@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using MyWebServerNS;
@@ -207,7 +208,7 @@ namespace ThirdTrial.Tests
 					{
 						client.ReceiveTimeout = 5000;
 						clientPorts[i] = ((IPEndPoint)client.Client.LocalEndPoint).Port;
-						byte[] request = Encoding.ASCII.GetBytes("GET /chat/ HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n");
+						byte[] request = WebServerRun.GetRequest("/chat/");
 						client.GetStream().Write(request, 0, request.Length);
 						MemoryStream reply = new MemoryStream();
 						try { client.GetStream().CopyTo(reply); }
@@ -225,7 +226,7 @@ namespace ThirdTrial.Tests
 				// The test's thread pumps the window, as Application.Run does, until every request's
 				// closing line is in the log.
 				DateTime limit = DateTime.Now.AddSeconds(60);
-				while ((requests.IsAlive || form.LogTextBox.Text.Split(new[] { "Disconnect connection: " }, StringSplitOptions.None).Length <= clientPorts.Length)
+				while ((requests.IsAlive || Regex.Matches(form.LogTextBox.Text, "Disconnect connection: ").Count < clientPorts.Length)
 					&& DateTime.Now < limit)
 				{
 					Application.DoEvents();
