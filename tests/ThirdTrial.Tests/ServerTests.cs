@@ -29,10 +29,7 @@ namespace ThirdTrial.Tests
 				Assert.Equal("127.0.0.1", status.IP);
 				Assert.Equal("Waiting for receiving data.", status.Status);
 
-				byte[] request = GetRequest("/chat/");
-				NetworkStream stream = client.GetStream();
-				stream.Write(request, 0, request.Length);
-				stream.CopyTo(new MemoryStream());
+				Send(client, GetRequest("/chat/"));
 				Assert.Equal("/chat/", status.TargetFile);
 			}
 			WaitUntil(() => ConnInfo.TheInstance.aData.Count == 0);

@@ -71,18 +71,23 @@ namespace ThirdTrial.Tests
 			Server.Close();
 		}
 
-		/// <summary>Sends the request in one write and reads the reply until the server ends it.</summary>
 		public byte[] Send(byte[] request)
 		{
 			using (TcpClient client = new TcpClient("127.0.0.1", Port))
 			{
 				client.ReceiveTimeout = 20000;
-				NetworkStream stream = client.GetStream();
-				stream.Write(request, 0, request.Length);
-				MemoryStream reply = new MemoryStream();
-				stream.CopyTo(reply);
-				return reply.ToArray();
+				return Send(client, request);
 			}
+		}
+
+		/// <summary>Sends the request in one write and reads the reply until the server ends it.</summary>
+		public static byte[] Send(TcpClient client, byte[] request)
+		{
+			NetworkStream stream = client.GetStream();
+			stream.Write(request, 0, request.Length);
+			MemoryStream reply = new MemoryStream();
+			stream.CopyTo(reply);
+			return reply.ToArray();
 		}
 
 		public string Send(string request)

@@ -208,12 +208,10 @@ namespace ThirdTrial.Tests
 					{
 						client.ReceiveTimeout = 5000;
 						clientPorts[i] = ((IPEndPoint)client.Client.LocalEndPoint).Port;
-						byte[] request = WebServerRun.GetRequest("/chat/");
-						client.GetStream().Write(request, 0, request.Length);
-						MemoryStream reply = new MemoryStream();
-						try { client.GetStream().CopyTo(reply); }
+						byte[] reply;
+						try { reply = WebServerRun.Send(client, WebServerRun.GetRequest("/chat/")); }
 						catch (IOException) { return; }
-						if (Encoding.UTF8.GetString(reply.ToArray()).StartsWith("HTTP/1.0 200 Ok"))
+						if (Encoding.UTF8.GetString(reply).StartsWith("HTTP/1.0 200 Ok"))
 							answered++;
 					}
 			});
