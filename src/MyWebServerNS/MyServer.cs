@@ -87,13 +87,17 @@ namespace MyWebServerNS
 				sListenSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
 				IPHostEntry sIPHostEntry = Dns.GetHostEntry(sHostName);
-				writeLog(" - Server Listening at "+ sIPHostEntry.AddressList[0] +":"+strPort+"\n",true,false,true);
+				// The socket is IPv4, so the host's first IPv4 address is used.
+				IPAddress ipAddress = Array.Find(sIPHostEntry.AddressList, delegate(IPAddress a) { return a.AddressFamily == AddressFamily.InterNetwork; });
+				writeLog(" - Server Listening at "+ ipAddress +":"+strPort+"\n",true,false,true);
 				
-				ipEndPoint = new IPEndPoint(sIPHostEntry.AddressList[0], Convert.ToInt32(strPort));
+				ipEndPoint = new IPEndPoint(ipAddress, Convert.ToInt32(strPort));
 				
 				sListenSocket.Bind( ipEndPoint );
 			} catch(Exception e) {
 				writeErrLog("Error at Bind function: "+e.ToString()+"\n");
+				if(sListenSocket != null)
+					sListenSocket.Close();
 				return false;
 			}
 			
@@ -104,6 +108,7 @@ namespace MyWebServerNS
 				bListening = true;
 			} catch(Exception e) {
 				writeErrLog("Error at Listen fucntion: "+e.ToString()+"\n");
+				sListenSocket.Close();
 				return false;
 			}
 
@@ -152,7 +157,9 @@ namespace MyWebServerNS
 					} catch(Exception e) {
 						writeErrLog("Error at Check Address function: "+e.ToString()+"\n");
 						bResult = false;
-						return;
+						// The socket is closed, and the outer catch goes on to the re-arm below.
+						handler.Close();
+						throw;
 					}
 
 					// if it is sucessfull.. write the log.
@@ -192,7 +199,7 @@ namespace MyWebServerNS
 			}
 
 			// Re-arms the accept so the next client can connect. It runs on every path except the
-			// early return above.
+			// early return when the server is closed.
 			try {
 
 				sListenSocket.BeginAccept(new AsyncCallback(acceptCallback), sListenSocket);
@@ -201,13 +208,18 @@ namespace MyWebServerNS
 				writeErrLog("Error at Receive function: "+e.ToString()+"\n");
 				bResult = false;
 				
-				// If the first re-arm failed, status can be null here, and the second BeginAccept
-				// is not guarded by a try.
-				status.Status = "Waiting for receiving data.";
+				// Status is null when no connection was accepted; a failed second try is only logged,
+				// since nothing above this pool thread would catch it.
+				if(status != null)
+					status.Status = "Waiting for receiving data.";
 				ConnInfo.isChanged = true;
 
-				sListenSocket.BeginAccept(new AsyncCallback(acceptCallback), sListenSocket);
-				writeLog("Begin 2nd accept at acceptCallback function: Local Address:"+LocalAddress+"\n",false,true,false);
+				try {
+					sListenSocket.BeginAccept(new AsyncCallback(acceptCallback), sListenSocket);
+					writeLog("Begin 2nd accept at acceptCallback function: Local Address:"+LocalAddress+"\n",false,true,false);
+				} catch(Exception e2) {
+					writeErrLog("Error at 2nd accept function: "+e2.ToString()+"\n");
+				}
 				return;
 			}
 
@@ -311,6 +323,7 @@ namespace MyWebServerNS
 							writeErrLog("Error at Shutdown fucntion: "+e.ToString()+"\n");
 						}
 					}
+					handler.Close();
 					
 					status.Status = "Closing the connection.";
 					ConnInfo.RemoveConnection(status);
@@ -347,6 +360,7 @@ namespace MyWebServerNS
 				status.Status = "Closing the connection.";
 				ConnInfo.RemoveConnection(status);
 				ConnInfo.isChanged = true;
+				handler.Close();
 
 				bResult = false;
 				return;
@@ -376,7 +390,7 @@ namespace MyWebServerNS
 					" , Size="+Convert.ToString(iSent)+"\n",false,true,false);
 			}
 
-			// The socket is shut down but never closed here.
+			// The socket is shut down, then closed.
 			if(handler != null)
 				if(handler.Connected)	{
 					try {
@@ -388,6 +402,8 @@ namespace MyWebServerNS
 						writeErrLog("Error at Shutdown fucntion: "+e.ToString()+"\n");
 					}
 				}
+			if(handler != null)
+				handler.Close();
 			return;
 		}
 

@@ -293,7 +293,7 @@ namespace MyWebServerNS
 										// cannot choose the target folder.
 										if(filename.IndexOf("\\")>=0) 
 											filename = filename.Substring(filename.LastIndexOf("\\")+1);
-										if(filename.IndexOf("/")>0) 
+										if(filename.IndexOf("/")>=0) 
 											filename = filename.Substring(filename.LastIndexOf("/")+1);
 
 										sSimpleFileName = filename;
@@ -431,10 +431,10 @@ namespace MyWebServerNS
 										{
 											string strKey = HttpUtility.UrlDecode(b2[0]);
 											string strValue = HttpUtility.UrlDecode(b2[1]);
-											// Unlike the query-string path, Add throws on a
-											// repeated key, and the catch below stops parsing the
-											// rest.
-											m_htPara.Add(strKey, strValue);
+											// As in the query-string path, the first value for a
+											// repeated key wins.
+											if(!m_htPara.ContainsKey(strKey))
+												m_htPara.Add(strKey, strValue);
 										}
 									}
 								}
@@ -535,8 +535,9 @@ namespace MyWebServerNS
 					writeLog("Request for a file; IP: "+
 						RemoteAddress+" , Type: "+sType+" , File: \""+command+"\"\n", true, true, false);
 						
-					command = sTempFileDir + "/"+command;
-					if(!IsUnderFolder(sTempFileDir, command) || !File.Exists(command))
+					// Uploads are written under HomeDir, so they are looked up there too.
+					command = Path.Combine(ConfigData.HomeDir, sTempFileDir) + "/"+command;
+					if(!IsUnderFolder(Path.Combine(ConfigData.HomeDir, sTempFileDir), command) || !File.Exists(command))
 					{
 						sOutput += "Incorret file name.";
 						writeLog("Command("+RemoteAddress+"); Missing File name. ("+command+")\n", true, false, true);
@@ -613,9 +614,9 @@ namespace MyWebServerNS
 							int ic = 1;
 							foreach(string de in m_htPara.Keys)
 							{
-								// Form fields are rebuilt as key=value pairs joined by '&', with
-								// no trailing '&' after the last pair.
-								pout.Write(de+"="+m_htPara[de]);
+								// Form fields are encoded again and rebuilt as key=value pairs
+								// joined by '&', with no trailing '&' after the last pair.
+								pout.Write(HttpUtility.UrlEncode(de)+"="+HttpUtility.UrlEncode((string)m_htPara[de]));
 								if(ic<m_htPara.Count) pout.Write("&");
 								ic++;
 							}
@@ -635,7 +636,8 @@ namespace MyWebServerNS
 			}
 			else
 			{
-				// download Files.
+				// download Files. The query string is no part of the file name.
+				command = command2;
 				if(command.CompareTo("/") == 0)
 				{
 					command = "/index.html";

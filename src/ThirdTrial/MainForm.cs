@@ -451,9 +451,8 @@ namespace ThirdTrial
 		
 		void Timer1Tick(object sender, System.EventArgs e)
 		{
-			// Nothing happens while the connection list is empty, so the grid keeps showing
-			// whatever rows were bound last.
-			if (ConnInfo.isChanged == true && ConnInfo.TheInstance.aData.Count > 0)
+			// The grid is rebound on every change, also when the last connection has gone.
+			if (ConnInfo.isChanged == true)
 			{
 				// The lock only serializes against other code that locks the same grid object; the
 				// timer tick itself already runs on the UI thread.

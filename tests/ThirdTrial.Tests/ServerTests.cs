@@ -13,6 +13,7 @@ namespace ThirdTrial.Tests
 		public void StaticFilesComeFromWwwAndNothingOutsideIt()
 		{
 			Assert.Equal(File.ReadAllBytes("www/index.html"), GetBytes("/"));
+			Assert.Equal(File.ReadAllBytes("www/index.html"), GetBytes("/index.html?from=link"));
 
 			Assert.Equal("Incorret file name.", Get("/missing.html"));
 			File.WriteAllText("secret.html", "secret");
@@ -27,10 +28,12 @@ namespace ThirdTrial.Tests
 				WaitUntil(() => ConnInfo.TheInstance.aData.Count == 1);
 				StatusData status = (StatusData)ConnInfo.TheInstance.aData[0];
 				Assert.Equal("127.0.0.1", status.IP);
-				Assert.Equal("Waiting for receiving data.", status.Status);
+				WaitUntil(() => status.Status == "Waiting for receiving data.");
 
 				Send(client, GetRequest("/chat/"));
 				Assert.Equal("/chat/", status.TargetFile);
+				// The server's end of the connection is closed once the reply is sent.
+				WaitUntil(() => { try { return status.socket.Available < 0; } catch (System.ObjectDisposedException) { return true; } });
 			}
 			WaitUntil(() => ConnInfo.TheInstance.aData.Count == 0);
 		}
@@ -44,6 +47,10 @@ namespace ThirdTrial.Tests
 
 			ConfigData.PHPExeFile = "/usr/bin/php-cgi";
 			Assert.EndsWith("got 5", Get("/t.php?a=5"));
+
+			// Posted fields reach the script on its standard input, still encoded.
+			File.WriteAllText("p.php", "<?php parse_str(file_get_contents(\"php://stdin\"), $p); echo \"got \" . $p[\"a\"]; ?>");
+			Assert.EndsWith("got Tom & Jerry", Post("/p.php", "a=Tom+%26+Jerry"));
 		}
 
 		[Fact]

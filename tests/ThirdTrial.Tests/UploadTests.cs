@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using MyWebServerNS;
 using System.Text;
 using Xunit;
 
@@ -70,6 +72,15 @@ namespace ThirdTrial.Tests
 			Assert.Equal("Incorret file name.", Get("/upload/missing.bin"));
 			File.WriteAllText("secret.txt", "secret");
 			Assert.Equal("Incorret file name.", Get("/upload/../secret.txt"));
+
+			// A client that sends the whole path of its file has only the name kept.
+			Assert.Contains("<a href=\"/upload/plan0.txt\">plan0.txt</a>", Upload("", "/home/ann/plan.txt", new byte[] { 66 }));
+
+			// Files are found under the home folder, whatever folder the program runs in.
+			ConfigData.HomeDir = Environment.CurrentDirectory;
+			Environment.CurrentDirectory = Path.GetTempPath();
+			Assert.Equal(new byte[] { 66 }, GetBytes("/upload/plan0.txt"));
+			Environment.CurrentDirectory = ConfigData.HomeDir;
 		}
 
 		[Fact]

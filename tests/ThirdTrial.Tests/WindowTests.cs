@@ -238,6 +238,21 @@ namespace ThirdTrial.Tests
 		}
 
 		[Fact]
+		public void TheStatusPanelShowsAConnectionUntilItCloses()
+		{
+			Open();
+			Click("StatusButton");
+			DataGrid grid = Find<DataGrid>("StatusGrid");
+			int port = WebServerRun.FreePort();
+			Assert.True(form.Server.Listen("localhost", port.ToString()));
+			// Each look pumps the window first, so its timer rebinds the grid.
+			using (new TcpClient("127.0.0.1", port))
+				WebServerRun.WaitUntil(() => { Application.DoEvents(); return grid.VisibleRowCount == 1; });
+			WebServerRun.WaitUntil(() => { Application.DoEvents(); return grid.VisibleRowCount == 0; });
+			form.Server.Close();
+		}
+
+		[Fact]
 		public void ClosingTheWindowSavesChatForumAndSettings()
 		{
 			Open();
