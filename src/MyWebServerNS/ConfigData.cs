@@ -196,14 +196,13 @@ namespace MyWebServerNS
 				// XmlSerializer needs a parameterless constructor; it may be private here because
 				// the class is built only through Load and the static initializer.
 				XmlSerializer serializer = new XmlSerializer(typeof(ConfigData));
-				StreamReader reader = new StreamReader(sConfigFile);
-				// Replaces the whole instance, so any field missing from the file takes the
-				// default initializer value. If the file is absent or malformed the exception is
-				// logged and the current settings stay in place.
-				TheInstance = (ConfigData) serializer.Deserialize(reader);
-				// Not reached when deserializing throws, so the reader is left open until it is
-				// collected.
-				reader.Close();
+				using(StreamReader reader = new StreamReader(sConfigFile)) {
+					// Replaces the whole instance, so any field missing from the file takes the
+					// default initializer value. If the file is absent or malformed the exception is
+					// logged and the current settings stay in place.
+					TheInstance = (ConfigData) serializer.Deserialize(reader);
+					reader.Close();
+				}
 			} catch (Exception e) {
                 MsgLog.WriteErrLog("Error at Load Configuration function: " + e.ToString() + "\n");
 			}
