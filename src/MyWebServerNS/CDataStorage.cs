@@ -9,6 +9,7 @@ namespace MyWebServerNS
 		public CChatData DChat = null;
 		public CForum DForum = null;
 		public string ForumFile = "ForumData.xml";
+		protected bool bForumUnread = false;
 		
 		public CDataStorage()
 		{
@@ -62,9 +63,11 @@ namespace MyWebServerNS
 			try
 			{
 				XmlSerializer xmlser = new XmlSerializer(typeof(CChatData));
-				StreamReader reader = new StreamReader(filename);
-				DChat = (CChatData)xmlser.Deserialize(reader);
-				reader.Close();
+				using(StreamReader reader = new StreamReader(filename))
+				{
+					DChat = (CChatData)xmlser.Deserialize(reader);
+					reader.Close();
+				}
 			}
 			catch(Exception e) 
 			{
@@ -77,9 +80,11 @@ namespace MyWebServerNS
 			try
 			{
 				XmlSerializer xmlser = new XmlSerializer(typeof(CChatData));
-				StreamWriter writer = new StreamWriter(filename);
-				xmlser.Serialize(writer,DChat);
-				writer.Close(); 
+				using(StreamWriter writer = new StreamWriter(filename))
+				{
+					xmlser.Serialize(writer,DChat);
+					writer.Close(); 
+				}
 			}
 			catch(Exception e) 
 			{
@@ -133,27 +138,38 @@ namespace MyWebServerNS
 			try
 			{
 				XmlSerializer xmlser = new XmlSerializer(typeof(CForum));
-				StreamReader reader = new StreamReader(filename);
-				DForum = (CForum)xmlser.Deserialize(reader);
-				reader.Close();
+				using(StreamReader reader = new StreamReader(filename))
+				{
+					DForum = (CForum)xmlser.Deserialize(reader);
+					reader.Close();
+				}
 				CTopicKeeper.TheInstance.sLastTopicID = DForum.sLastTopicID;
 			}
 			catch(Exception e) 
 			{
 				writeErrLog("Error at LoadForum functions: " + e.ToString() + "\n");
+				// The forum in memory stays empty; saving it would overwrite the unread file.
+				bForumUnread = true;
 			}
 		}
 		
 		public void SaveForum(string filename)
 		{
+			if(bForumUnread)
+			{
+				writeErrLog("Error at SaveForum functions: " + filename + " could not be read at start, so it is kept as it is.\n");
+				return;
+			}
 			try
 			{
 				DForum.sLastTopicID = CTopicKeeper.TheInstance.sLastTopicID;
 
 				XmlSerializer xmlser = new XmlSerializer(typeof(CForum));
-				StreamWriter writer = new StreamWriter(filename);
-				xmlser.Serialize(writer,DForum);
-				writer.Close(); 
+				using(StreamWriter writer = new StreamWriter(filename))
+				{
+					xmlser.Serialize(writer,DForum);
+					writer.Close(); 
+				}
 			}
 			catch(Exception e) 
 			{

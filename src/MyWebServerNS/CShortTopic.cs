@@ -50,8 +50,8 @@ namespace MyWebServerNS {
 
 		public CShortTopic(string topic, string detail, CUserLog user_log, CSession session)
 		{
-			// The ID is taken from the keeper right after NewTopic increments it, so the topic and
-			// this index entry share the same ID; the file name is built from it.
+			// The ID is taken from the new topic, which got it under the keeper's lock, so the topic
+			// and this index entry share the same ID; the file name is built from it.
 			lock(this) {
 				CTopicKeeper TK = CTopicKeeper.TheInstance;
 				
@@ -60,7 +60,7 @@ namespace MyWebServerNS {
 				Session = session;
 				
 				mTopic = TK.NewTopic(topic,detail,user_log, this);
-				sTopicID = TK.sLastTopicID;
+				sTopicID = mTopic.sID;
 				
 				SaveTopic();
 			}
@@ -84,19 +84,20 @@ namespace MyWebServerNS {
 				if(File.Exists(filename)) {
 
 					XmlSerializer mySerializer = new XmlSerializer(typeof(CTopic));
-					StreamReader myWriter = new StreamReader(filename);
+					using(StreamReader myWriter = new StreamReader(filename)) {
 						
-					mTopic = (CTopic) mySerializer.Deserialize(myWriter);
-					// The back reference is not serialized and must be restored after every load,
-					// because AddReply calls through STopic.
-					mTopic.STopic = this;
-					// The stored reply count is replaced by the number of replies actually in the
-					// file.
-					nReply = mTopic.nReply;
+						mTopic = (CTopic) mySerializer.Deserialize(myWriter);
+						// The back reference is not serialized and must be restored after every load,
+						// because AddReply calls through STopic.
+						mTopic.STopic = this;
+						// The stored reply count is replaced by the number of replies actually in the
+						// file.
+						nReply = mTopic.nReply;
 					
-					MsgLog.WriteLog("Loading topic xml tile: "+filename+"\n",false,false,true);
+						MsgLog.WriteLog("Loading topic xml tile: "+filename+"\n",false,false,true);
 
-					myWriter.Close();
+						myWriter.Close();
+					}
 
 				} else {
 					// if it doesn't exists, we should create it and save it.
@@ -124,10 +125,10 @@ namespace MyWebServerNS {
 					string actual_filename = filename.Replace("<id>",sTopicID);
 
 					XmlSerializer mySerializer = new XmlSerializer(typeof(CTopic));
-					StreamWriter myWriter = new StreamWriter(actual_filename);
-					
-					mySerializer.Serialize(myWriter, mTopic);
-					myWriter.Close();
+					using(StreamWriter myWriter = new StreamWriter(actual_filename)) {
+						mySerializer.Serialize(myWriter, mTopic);
+						myWriter.Close();
+					}
 				} catch(Exception e) {
 					MessageBox.Show("Error at CSTopic.LoadTopic(): "+e.ToString()+"\n");
 				

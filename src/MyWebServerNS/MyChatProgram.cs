@@ -111,6 +111,13 @@ namespace MyWebServerNS
 						sMessage = sMessage.Replace("\r\n","<br>");
 					}
 				}
+				else
+				{
+					// A missing message is refused as a blank one.
+					sOutput += "Message cannot be null.\n";
+					writeErrLog("Error at Interpret params: the message is blank.\n");
+					return;
+				}
 
 				writeLog("Request Chat Program: IP=" + RemoteIP + ", Command: SET NEW MSG\n",true,false,true);
 				writeLog("-- Name:" + sName + ", Message:" + sMessage + "\n",false,false,true);
@@ -309,7 +316,10 @@ namespace MyWebServerNS
 						
 								Output += tempP;
 						
-								sLastEventID = id;
+								// The notifier compares against the newest id, which the inverse
+								// order shows first.
+								if(increment > 0 || sLastEventID.Length == 0)
+									sLastEventID = id;
 							}
 							Output += Ptail;
 							sOutput = Output.Replace("<clock_url>",sNotifierURL + sLastEventID);

@@ -113,6 +113,8 @@ namespace MyWebServerNS
 				{
 					writeErrLog("Error upload program: the program cannot make a new folder\n");
 					writeErrLog(e.ToString() + "\n");
+					strReturnPage += "The program cannot make a new folder.\n";
+					return strReturnPage;
 				}
 			}
 

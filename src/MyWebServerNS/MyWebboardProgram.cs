@@ -98,6 +98,9 @@ namespace MyWebServerNS
 
 					if(ParaTable.ContainsKey("_tmp_file_name_"))
 					{
+						// Both names come from the client's file name, so they are encoded for the page.
+						ParaTable["_tmp_file_name_"] = WebUtility.HtmlEncode((string)ParaTable["_tmp_file_name_"]);
+						ParaTable["_real_file_name_"] = WebUtility.HtmlEncode((string)ParaTable["_real_file_name_"]);
 
 						string tmp_file_name = (string)ParaTable["_tmp_file_name_"];
 
@@ -719,7 +722,7 @@ namespace MyWebServerNS
 					if(num_of_topic == 0)		num_of_topic = 1;
 
 					// get a correct page number
-					if(page > num_of_topic)
+					if(page >= num_of_topic || page < 0)
 					page = 0;
 
 					// TMP_SESSION.HTML is a template for a session
@@ -1196,7 +1199,7 @@ namespace MyWebServerNS
 						if(num_of_reply == 0)		num_of_reply = 1;
 
 						// get a correct page number
-						if(page > num_of_reply)
+						if(page >= num_of_reply || page < 0)
 							page = 0;
 
 						// The view topic template is a template for a topic

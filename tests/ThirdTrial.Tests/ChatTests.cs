@@ -46,6 +46,8 @@ namespace ThirdTrial.Tests
 			string page = Get("/chat/?option2=inverse&option=noemoticon");
 			Assert.True(page.IndexOf("first :)") < page.IndexOf("Welcome to the chat board."));
 			Assert.DoesNotContain("bigsmile", page);
+			// The notifier still waits for a message after the newest.
+			Assert.Contains("src=\"/notify/?event=chat&type=html&id=1\"", page);
 		}
 
 		[Fact]

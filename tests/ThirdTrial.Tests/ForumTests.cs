@@ -117,6 +117,10 @@ namespace ThirdTrial.Tests
 				new object[] { "subdir", "forum" }, new object[] { "file", "notes.txt", new byte[] { 65 } });
 			Assert.Contains("[url=/upload/forum/notes0.txt]notes.txt[/url]", other);
 			Assert.True(File.Exists("upload/forum/notes0.txt"));
+
+			string ampersand = PostMultipart("/forum/", new object[] { "command", "upload" },
+				new object[] { "subdir", "forum" }, new object[] { "file", "R&D.txt", new byte[] { 65 } });
+			Assert.Contains("[url=/upload/forum/R&amp;D0.txt]R&amp;D.txt[/url]", ampersand);
 		}
 	}
 }

@@ -72,6 +72,13 @@ namespace ThirdTrial.Tests
 			Assert.Equal(1, loaded.Category(1).nTopic);
 			Assert.Same(loaded.Category(1), loaded.Category(1).Session(0).Category);
 			Assert.Equal("First post", loaded.Category(1).Session(0).STopic(0).Topic.sDetail);
+
+			// A forum file that cannot be read is not overwritten by the empty forum.
+			form.Close();
+			File.WriteAllText("ForumData.xml", "<Forum");
+			Open();
+			form.Close();
+			Assert.Equal("<Forum", File.ReadAllText("ForumData.xml"));
 		}
 
 		private void Click(string button)
