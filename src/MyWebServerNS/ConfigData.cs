@@ -30,7 +30,7 @@ namespace MyWebServerNS
         /// Kept as text, not an integer, despite its element name; callers parse it.
         /// </summary>
         [XmlElement("Port_Integer")]
-        public string sPost = "80";
+        public string sPort = "80";
 
         [XmlElement("Www_Dir")]
         public string sWwwFolder = "www";
@@ -101,9 +101,9 @@ namespace MyWebServerNS
 			set { TheInstance.sHostName = value; }
 		}
 
-		public static string Post {
-			get { return TheInstance.sPost; }
-			set { TheInstance.sPost = value; }
+		public static string Port {
+			get { return TheInstance.sPort; }
+			set { TheInstance.sPort = value; }
 		}
 
 		public static string WwwFolder {

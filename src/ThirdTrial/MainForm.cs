@@ -189,7 +189,7 @@ namespace ThirdTrial
 			try 
 			{
 				ServerHostTextBox.Text = ConfigData.HostName;
-				ServerPortTextBox.Text = ConfigData.Post;
+				ServerPortTextBox.Text = ConfigData.Port;
 				DirectoryInfo	dirInfo  = new DirectoryInfo(Environment.CurrentDirectory);
 				ServerPathTextBox.Text        = dirInfo.FullName;
 				// HomeDir is reset to the working directory every time this panel is shown. The
@@ -215,7 +215,7 @@ namespace ThirdTrial
 		private void ServerPanelSave() 
 		{
 			ConfigData.HostName  = ServerHostTextBox.Text;
-			ConfigData.Post      = ServerPortTextBox.Text;
+			ConfigData.Port      = ServerPortTextBox.Text;
 			ConfigData.WwwFolder = ServerWwwPathTextBox.Text;
 		}
 		
@@ -430,7 +430,7 @@ namespace ThirdTrial
 			// The bListening check keeps a second Listen from being attempted on an already
 			// running server.
 			if (Server.bListening == false)
-				Server.Listen(Dns.GetHostName(), ConfigData.Post);
+				Server.Listen(Dns.GetHostName(), ConfigData.Port);
 			else
 				MsgLog.WriteLog("The server already started. It cannot be started again.\n", false, false, true);
 		}

@@ -63,7 +63,7 @@ namespace ThirdTrial.Tests
 			File.WriteAllText("ForumData.xml", File.ReadAllText("ForumData.xml").Replace("<Reply>1</Reply>", "<Reply>7</Reply>"));
 
 			Open();
-			Assert.Equal("8123", ConfigData.Post);
+			Assert.Equal("8123", ConfigData.Port);
 			Assert.Equal("Welcome to the chat board.", form.DStorage.DChat.Msg(0).sMessage);
 			CForum loaded = form.DStorage.DForum;
 			Assert.Equal(3, loaded.nCategory);
@@ -134,7 +134,7 @@ namespace ThirdTrial.Tests
 		{
 			AcceptKeepsAndResetReloads("ServerButton", "ServerApplyButton", "ServerResetButton",
 				new[] { "ServerHostTextBox", "ServerPortTextBox" },
-				new Func<string>[] { () => ConfigData.HostName, () => ConfigData.Post });
+				new Func<string>[] { () => ConfigData.HostName, () => ConfigData.Port });
 			string folder = Environment.CurrentDirectory;
 			Assert.Equal(folder, Find<TextBox>("ServerPathTextBox").Text);
 			Assert.Equal(folder + "/www", Find<TextBox>("ServerWwwPathTextBox").Text);
@@ -176,12 +176,12 @@ namespace ThirdTrial.Tests
 			Click("StopButton");
 			Assert.Contains("The server didn't start yet. It cannot be stoped.", form.LogTextBox.Text);
 
-			ConfigData.Post = WebServerRun.FreePort().ToString();
+			ConfigData.Port = WebServerRun.FreePort().ToString();
 			for (int round = 0; round < 5; round++)
 			{
 				Click("StartButton");
 				Assert.True(form.Server.bListening);
-				Assert.Contains(" - Server Listening at " + Dns.GetHostEntry(Dns.GetHostName()).AddressList[0] + ":" + ConfigData.Post,
+				Assert.Contains(" - Server Listening at " + Dns.GetHostEntry(Dns.GetHostName()).AddressList[0] + ":" + ConfigData.Port,
 					form.LogTextBox.Text);
 				Click("StartButton");
 				Assert.Contains("The server already started. It cannot be started again.", form.LogTextBox.Text);
