@@ -84,9 +84,9 @@ namespace MyWebServerNS {
 				if(File.Exists(filename)) {
 
 					XmlSerializer mySerializer = new XmlSerializer(typeof(CTopic));
-					using(StreamReader myWriter = new StreamReader(filename)) {
+					using(StreamReader myReader = new StreamReader(filename)) {
 						
-						mTopic = (CTopic) mySerializer.Deserialize(myWriter);
+						mTopic = (CTopic) mySerializer.Deserialize(myReader);
 						// The back reference is not serialized and must be restored after every load,
 						// because AddReply calls through STopic.
 						mTopic.STopic = this;
@@ -96,7 +96,7 @@ namespace MyWebServerNS {
 					
 						MsgLog.WriteLog("Loading topic xml tile: "+filename+"\n",false,false,true);
 
-						myWriter.Close();
+						myReader.Close();
 					}
 
 				} else {
@@ -366,7 +366,7 @@ namespace MyWebServerNS {
 		/// </summary>
 		public CTopic NewTopic(string topic, string detail, CUserLog user_log, CShortTopic stopic) {
 			lock(this){
-				IncLogID();
+				IncTopicID();
 				return new CTopic(topic,detail,user_log,stopic,sLastTopicID);
 			}
 		}
@@ -375,7 +375,7 @@ namespace MyWebServerNS {
 		/// Same base-26 step as in CLogKeeper, except that a character below 'a' is also logged as
 		/// an error.
 		/// </summary>
-		public void IncLogID(){
+		public void IncTopicID(){
 			lock(this){
 				int l = sLastTopicID.Length;
 				string new_id = "";
