@@ -123,35 +123,35 @@ namespace MyWebServerNS
 				if (File.Exists(ConfigData.UploadPage_File))
 				{
 					writeLog("Request Upload Program: IP=" + RemoteIP + ", Command=Show all dirs & files, Dir=" + upload_folder + "\n", true, false, true);
-					DirectoryInfo me_folder = new DirectoryInfo(upload_folder);
+					DirectoryInfo folder_info = new DirectoryInfo(upload_folder);
 
-					FileStream input_se;
+					FileStream input_stream;
 					StreamReader sr;
 				
-					input_se = new FileStream(ConfigData.UploadPage_File, FileMode.Open, FileAccess.Read);
-					sr = new StreamReader(input_se);
-					string str_be = sr.ReadToEnd();
+					input_stream = new FileStream(ConfigData.UploadPage_File, FileMode.Open, FileAccess.Read);
+					sr = new StreamReader(input_stream);
+					string str_template = sr.ReadToEnd();
 					sr.Close();
-					string str_f1, str_f2, str_fs;
-					int l_be = str_be.Length;
-					int sp, l_sr;
+					string str_head, str_tail, str_loop;
+					int l_template = str_template.Length;
+					int start_pos, end_pos;
 					// The template needs both markers. The text between them is repeated once per
 					// directory, and the text around them is kept once.
-					if ((sp = str_be.IndexOf("<dir_loop>")) < 0)
+					if ((start_pos = str_template.IndexOf("<dir_loop>")) < 0)
 						return "Error: Incorrect template file";
-					if ((l_sr = str_be.IndexOf("<dir_endloop>")) < 0)
+					if ((end_pos = str_template.IndexOf("<dir_endloop>")) < 0)
 						return "Error: Incorrect template file";
-					str_f1 = str_be.Substring(0, sp);
+					str_head = str_template.Substring(0, start_pos);
 					// Example: with "<dir_loop>" at 10, "<dir_endloop>" at 30 and a length of 100,
 					// the tail is the 57 characters from index 43 on. The loop body is index 20 to
 					// 29.
-					str_f2 = str_be.Substring(l_sr + ("<dir_endloop>").Length, l_be - (l_sr + ("<dir_endloop>").Length));
-					str_fs = str_be.Substring(sp + ("<dir_loop>").Length, l_sr - (sp + ("<dir_loop>").Length));
-					string str_dirs = str_f1;
+					str_tail = str_template.Substring(end_pos + ("<dir_endloop>").Length, l_template - (end_pos + ("<dir_endloop>").Length));
+					str_loop = str_template.Substring(start_pos + ("<dir_loop>").Length, end_pos - (start_pos + ("<dir_loop>").Length));
+					string str_dirs = str_head;
 					if (ParaTable.ContainsKey("subdir") &&
 						((string)ParaTable["subdir"]).CompareTo("") != 0)
 					{
-						string tmpstr = str_fs;
+						string tmpstr = str_loop;
 						//replace dir_name
 						if (tmpstr.IndexOf("<dir_name>") >= 0)
 						{
@@ -175,9 +175,9 @@ namespace MyWebServerNS
 						str_dirs += tmpstr;
 					}
 					
-					foreach (DirectoryInfo dir in me_folder.GetDirectories())
+					foreach (DirectoryInfo dir in folder_info.GetDirectories())
 					{
-						string tmpstr = str_fs;
+						string tmpstr = str_loop;
 						//replace dir_name
 						if (tmpstr.IndexOf("<dir_name>") >= 0)
 						{
@@ -199,23 +199,23 @@ namespace MyWebServerNS
 					}
 					// The file markers are looked up in the already expanded output. They must sit
 					// outside the dir loop, or they would be repeated with it.
-					str_dirs += str_f2;
+					str_dirs += str_tail;
 					
 					//////////////////////////////////////////////////////////////////////
 					//Show files
 					//////////////////////////////////////////////////////////////////////
-					if ((sp = str_dirs.IndexOf("<file_loop>")) < 0)
+					if ((start_pos = str_dirs.IndexOf("<file_loop>")) < 0)
 						return "Error: Incorrect template file";
-					if ((l_sr = str_dirs.IndexOf("<file_endloop>")) < 0)
+					if ((end_pos = str_dirs.IndexOf("<file_endloop>")) < 0)
 						return "Error: Incorrect template file";
-					str_f1 = str_dirs.Substring(0, sp);
-					str_f2 = str_dirs.Substring(l_sr + ("<file_endloop>").Length, str_dirs.Length - (l_sr + ("<file_endloop>").Length));
-					str_fs = str_dirs.Substring(sp + ("<file_loop>").Length, l_sr - (sp + ("<file_loop>").Length));
-					string str_files = str_f1;
+					str_head = str_dirs.Substring(0, start_pos);
+					str_tail = str_dirs.Substring(end_pos + ("<file_endloop>").Length, str_dirs.Length - (end_pos + ("<file_endloop>").Length));
+					str_loop = str_dirs.Substring(start_pos + ("<file_loop>").Length, end_pos - (start_pos + ("<file_loop>").Length));
+					string str_files = str_head;
 
-					foreach (FileInfo fi in me_folder.GetFiles())
+					foreach (FileInfo fi in folder_info.GetFiles())
 					{
-						string tmpstr = str_fs;
+						string tmpstr = str_loop;
 						//replace file_name
 						if (tmpstr.IndexOf("<file_name>") >= 0)
 						{
@@ -252,7 +252,7 @@ namespace MyWebServerNS
 						}
 						str_files += tmpstr;
 					}
-					str_files += str_f2;
+					str_files += str_tail;
 					
 					//replace upload_url
 					if (str_files.IndexOf("<upload_url>") >= 0)

@@ -333,25 +333,25 @@ namespace MyWebServerNS
 
 										// Probe numbered names until one is free, e.g. a.txt
 										// becomes a0.txt, then a1.txt if a0.txt exists.
-										bool l1 = true;
-										int ii = 0;
-										while(l1)
+										bool name_taken = true;
+										int file_number = 0;
+										while(name_taken)
 										{
-											int iii = 0;
-											if((iii = filename.LastIndexOf("."))>=0)
+											int dot_pos = 0;
+											if((dot_pos = filename.LastIndexOf("."))>=0)
 											{
-												tmp_file_name = filename.Substring(0, iii);
-												tmp_file_name += ii.ToString();
-												tmp_file_name += filename.Substring(iii);
+												tmp_file_name = filename.Substring(0, dot_pos);
+												tmp_file_name += file_number.ToString();
+												tmp_file_name += filename.Substring(dot_pos);
 											}
 											else
 											{
 												tmp_file_name = filename;
-												tmp_file_name += ii.ToString();
+												tmp_file_name += file_number.ToString();
 											}
 											
-											l1 = File.Exists(Path.Combine(ConfigData.HomeDir, sTempFileDir)+"/"+tmp_file_name);
-											ii++;
+											name_taken = File.Exists(Path.Combine(ConfigData.HomeDir, sTempFileDir)+"/"+tmp_file_name);
+											file_number++;
 										}
 										
 										
@@ -467,10 +467,10 @@ namespace MyWebServerNS
 			//    We just need to separate different programs: GET or POST are the http
 			//    method. And there're 4 different types: Chat, Notify, Forum-read, Forum-write.
 
-			string command2 = command;
-			if(command2.IndexOf("?")>0)
-				command2 = command2.Substring(0, command2.IndexOf("?"));
-			string[] sPath = command2.Split('/');
+			string commandPath = command;
+			if(commandPath.IndexOf("?")>0)
+				commandPath = commandPath.Substring(0, commandPath.IndexOf("?"));
+			string[] sPath = commandPath.Split('/');
 			// sCommand is the first path segment, e.g. "/chat/" gives "chat".
 			string sCommand = sPath[1];
 			int iLengthPath = sPath.Length-1;
@@ -637,7 +637,7 @@ namespace MyWebServerNS
 			else
 			{
 				// download Files. The query string is no part of the file name.
-				command = command2;
+				command = commandPath;
 				if(command.CompareTo("/") == 0)
 				{
 					command = "/index.html";
@@ -754,13 +754,13 @@ namespace MyWebServerNS
 						bytes = sHandler.Receive(buffer, 1024, SocketFlags.None);
 						
 						char[] charInput = input.ToCharArray();
-						char[] charinput = new char[input.Length+bytes];
+						char[] newCharInput = new char[input.Length+bytes];
 						
-						charInput.CopyTo(charinput,0);
+						charInput.CopyTo(newCharInput,0);
 						// Each received byte becomes one char, keeping bytes intact for the upload
 						// writer.
-						System.Array.Copy(buffer, 0, charinput, charInput.Length, bytes);
-						charInput = charinput;
+						System.Array.Copy(buffer, 0, newCharInput, charInput.Length, bytes);
+						charInput = newCharInput;
 						iLength -= (bytes-2);
 
 						if(sHandler.Available>0)
@@ -772,10 +772,10 @@ namespace MyWebServerNS
 							{
 								bytes = sHandler.Receive(buffer, 1024, SocketFlags.None);
 
-								charinput = new char[charInput.Length+bytes];
-								charInput.CopyTo(charinput,0);
-								System.Array.Copy(buffer, 0, charinput, charInput.Length, bytes);
-								charInput = charinput;
+								newCharInput = new char[charInput.Length+bytes];
+								charInput.CopyTo(newCharInput,0);
+								System.Array.Copy(buffer, 0, newCharInput, charInput.Length, bytes);
+								charInput = newCharInput;
 								iLength -= bytes;
 									
 								// Stop once the remaining count reaches the trailing CRLF, so the
