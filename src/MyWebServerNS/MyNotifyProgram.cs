@@ -159,21 +159,20 @@ function countdown( minutes, seconds )
 					FileStream fs = new FileStream(sNotifierFile,FileMode.Open,FileAccess.Read);
 					StreamReader sr = new StreamReader(fs);
 					
-					string content0 = sr.ReadToEnd();
+					string content = sr.ReadToEnd();
 					sr.Close();
 		
 					// we'll replace some variable here. sData, actual executable script
-					string content1 = content0;
 					// The StopButton_Enable flag has to come before sScript, because countdown()
 					// reads it on every tick.
 					if(bStopButton) {
-						content1 = content1.Replace("<clock_script>",sStopButtonEnable+sScript);
+						content = content.Replace("<clock_script>",sStopButtonEnable+sScript);
 					} else {
-						content1 = content1.Replace("<clock_script>",sStopButtonDisable+sScript);
+						content = content.Replace("<clock_script>",sStopButtonDisable+sScript);
 					}
 
-					content1 = content1.Replace("<clock>",sClockScript);
-					string content2 = "";
+					content = content.Replace("<clock>",sClockScript);
+					string clock_result = "";
 					string sLast_ID = "";
 					try {
 					
@@ -190,7 +189,7 @@ function countdown( minutes, seconds )
 							new_url += "event=chat&type=html&";
 							new_url += "id="+sLast_ID;
 							
-							content2 = "Forwarding to new URL."+sChangeURL.Replace("<new_url>",new_url);
+							clock_result = "Forwarding to new URL."+sChangeURL.Replace("<new_url>",new_url);
 
 						} else {
 
@@ -201,22 +200,22 @@ function countdown( minutes, seconds )
 							// this is a plain ordinal string comparison. The top-level page is
 							// then sent to the chat view.
 							if(((string)ParaTable["id"]).CompareTo(sLast_ID) == 0) {
-								content2 = "No new message.";
+								clock_result = "No new message.";
 							} else {
 								// change_parent_url is used because this page is meant to sit
 								// inside a frame whose parent shows the chat.
-								content2 = "Got new message. Refresh the page."+sChangeParentURL.Replace("<new_url>",sChatURL);
+								clock_result = "Got new message. Refresh the page."+sChangeParentURL.Replace("<new_url>",sChatURL);
 							}
 						}
 
-						content1 = content1.Replace("<clock_result>",content2);
+						content = content.Replace("<clock_result>",clock_result);
 
 					} catch(Exception e) {
 						writeErrLog("Error at Notify Program: "+e.ToString()+"\n");
-						content1 = content1.Replace("<clock_result>","Fail to generate output.");
+						content = content.Replace("<clock_result>","Fail to generate output.");
 					}
 					
-					sOutput = content1;
+					sOutput = content;
 				} else {
 					writeErrLog("Error at Notify Program: chat pattern file does not exist.\n");
 					sOutput = "Error at the server side. please contact the administrator.\n";

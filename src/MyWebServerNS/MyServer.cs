@@ -30,7 +30,7 @@ namespace MyWebServerNS
 		public class StateObject {
 			public const int BufferSize = 1024;
 			public Socket workSocket = null;
-			public byte[] buffer = new Byte[1024];
+			public byte[] buffer = new Byte[BufferSize];
 			public StatusData status;
 		}
 
@@ -246,7 +246,7 @@ namespace MyWebServerNS
 				// check a value and close if possible.
 				
 
-				if(handler == null || handler == null){
+				if(handler == null){
 					writeErrLog("Error at EndReceive function: the socket is null.\n");
 					status.Status = "Closing the connection.";
 					ConnInfo.RemoveConnection(status);

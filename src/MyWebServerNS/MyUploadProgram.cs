@@ -279,7 +279,6 @@ namespace MyWebServerNS
 					//replace upload_subdir
 					if (str_files.IndexOf("<upload_subdir>") >= 0)
 					{
-						string upurl = upload_folder.Replace("\\", "/");
 						// With no subdir, htmlEncode(null) gives an empty string.
 						str_files = str_files.Replace("<upload_subdir>", htmlEncode((string)ParaTable["subdir"]));
 					}

@@ -749,9 +749,9 @@ namespace MyWebServerNS
 					if(!(iLength<=1024 && ( iLength<=0 || iContLen!=0 ) && sHandler.Available<=0))
 					{
 						// we just need to receive some data.
-						byte[] buffer = new byte[1024];
+						byte[] buffer = new byte[StateObject.BufferSize];
 						int bytes = 0;
-						bytes = sHandler.Receive(buffer, 1024, SocketFlags.None);
+						bytes = sHandler.Receive(buffer, StateObject.BufferSize, SocketFlags.None);
 						
 						char[] charInput = input.ToCharArray();
 						char[] newCharInput = new char[input.Length+bytes];
@@ -770,7 +770,7 @@ namespace MyWebServerNS
 							ConnInfo.isChanged = true;
 							while(sHandler.Available>0)
 							{
-								bytes = sHandler.Receive(buffer, 1024, SocketFlags.None);
+								bytes = sHandler.Receive(buffer, StateObject.BufferSize, SocketFlags.None);
 
 								newCharInput = new char[charInput.Length+bytes];
 								charInput.CopyTo(newCharInput,0);

@@ -1146,11 +1146,7 @@ namespace MyWebServerNS
 					{
 						CSession tmpSession = tmpCategory.Session(iSession);
 
-						CTopicKeeper tmpTopicKeeper = CTopicKeeper.TheInstance;
-
-						CLogKeeper tmpLogKeeper		= CLogKeeper.TheInstance;
-
-						CUserLog nUserLog = tmpLogKeeper.NewLog(sName, sIP, sTime);
+						CUserLog nUserLog = CLogKeeper.TheInstance.NewLog(sName, sIP, sTime);
 
 						tmpSession.NewTopic(sTitle, sMessage, nUserLog);
 					}
@@ -1518,9 +1514,7 @@ namespace MyWebServerNS
 						{
 							CTopic tmpTopic =	tmpSession.STopic(iTopic).Topic;
 
-							CLogKeeper tmpLogKeeper		= CLogKeeper.TheInstance;
-
-							CUserLog nUserLog = tmpLogKeeper.NewLog(sName, sIP, sTime);
+							CUserLog nUserLog = CLogKeeper.TheInstance.NewLog(sName, sIP, sTime);
 
 							tmpTopic.AddReply(sMessage, nUserLog);
 						}

@@ -146,7 +146,7 @@ namespace ThirdTrial
 			if (File.Exists(ConfigData.BgImage))
 			{
 				Bitmap bitmap = new Bitmap(ConfigData.BgImage);
-				MainPicture.BackgroundImage = (Image)bitmap;	
+				MainPicture.BackgroundImage = bitmap;	
 				MainPicture.Refresh();
 			}
 			//Start web server
