@@ -179,12 +179,12 @@ namespace MyWebServerNS
 						
 							string Output = Phead;
 
-							object[] TempC = DStorage.DChat.ToArray();
+							object[] Messages = DStorage.DChat.ToArray();
 
 							int iStart, increment;
 							if(ParaTable.ContainsKey("option2") && ((string)ParaTable["option2"]).CompareTo("inverse")==0)
 							{
-								iStart = TempC.Length - 1;
+								iStart = Messages.Length - 1;
 								increment = -1;
 							}
 							else
@@ -194,16 +194,16 @@ namespace MyWebServerNS
 							}
 
 							for(	;
-								ParaTable.ContainsKey("option2") && ((string)ParaTable["option2"]).CompareTo("inverse")==0 ? (iStart >= 0) : (iStart < TempC.Length);
+								ParaTable.ContainsKey("option2") && ((string)ParaTable["option2"]).CompareTo("inverse")==0 ? (iStart >= 0) : (iStart < Messages.Length);
 								iStart += increment)
 							{
-								CChatMsg tempC = (CChatMsg)TempC[iStart];
+								CChatMsg chatMsg = (CChatMsg)Messages[iStart];
 
 								string tempP = PBody;
-								string id = "" + tempC.iEventID;
-								string name = tempC.sName;
-								string msg = tempC.sMessage;
-								string sdate = tempC.sTime;
+								string id = "" + chatMsg.iEventID;
+								string name = chatMsg.sName;
+								string msg = chatMsg.sMessage;
+								string sdate = chatMsg.sTime;
 
 								if(!ParaTable.ContainsKey("option") || ((string)ParaTable["option"]).CompareTo("noemoticon")!=0)
 								{
