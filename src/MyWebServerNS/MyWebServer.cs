@@ -536,8 +536,9 @@ namespace MyWebServerNS
 						RemoteAddress+" , Type: "+sType+" , File: \""+command+"\"\n", true, true, false);
 						
 					// Uploads are written under HomeDir, so they are looked up there too.
-					command = Path.Combine(ConfigData.HomeDir, sTempFileDir) + "/"+command;
-					if(!IsUnderFolder(Path.Combine(ConfigData.HomeDir, sTempFileDir), command) || !File.Exists(command))
+					string uploadDir = Path.Combine(ConfigData.HomeDir, sTempFileDir);
+					command = uploadDir + "/"+command;
+					if(!IsUnderFolder(uploadDir, command) || !File.Exists(command))
 					{
 						sOutput += "Incorret file name.";
 						writeLog("Command("+RemoteAddress+"); Missing File name. ("+command+")\n", true, false, true);
